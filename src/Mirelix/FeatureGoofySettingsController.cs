@@ -44,6 +44,7 @@ namespace Mirelix
 
         private void Start()
         {
+            soundPanel = FindObjectOfType<FeatSoundSettngs>();
             if(soundPanel) soundPanel.gameObject.SetActive(false);
             Validate();
             foreach (HoleButton hole in holeButtons)
