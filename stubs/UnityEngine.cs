@@ -180,7 +180,7 @@ namespace UnityEngine
 
         internal static void Call(Component component, string method)
         {
-            component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(component, null);
+            component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
         }
     }
 }
