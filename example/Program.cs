@@ -1,3 +1,4 @@
+// Plays the Unity engine's part on the stand-in in stubs/: builds what the scenes hold, feeds the clicks, runs frames.
 using System;
 using Mirelix;
 using UnityEngine;
