@@ -19,10 +19,10 @@ public class Shop_Data_File : MonoBehaviour
     public GameObject ShopButton;
     public int StartintAmounts = 0;
 
-    private Mirelix.SlotMenuController SLMC;
+    private Mirelix.SlotMenuController slotMenuController;
     void Start()
     {
-        SLMC = FindObjectOfType<Mirelix.SlotMenuController>();
+        slotMenuController = FindObjectOfType<Mirelix.SlotMenuController>();
 
         // When purchases are required, the starting amount is granted and the shop button replaces
         // the free-credit buttons.
@@ -42,12 +42,12 @@ public class Shop_Data_File : MonoBehaviour
     /// <summary>
     /// True shows the free-credit buttons and hides the shop button; false does the reverse.
     /// </summary>
-    private void ActiveCredit_CollectionButton(bool isresult)
+    private void ActiveCredit_CollectionButton(bool isActive)
     {
        
-        CollectButton.SetActive(isresult);
-        CreditButton.SetActive(isresult);
-        ShopButton.SetActive(!isresult);
+        CollectButton.SetActive(isActive);
+        CreditButton.SetActive(isActive);
+        ShopButton.SetActive(!isActive);
 
     }
 
@@ -57,7 +57,7 @@ public class Shop_Data_File : MonoBehaviour
         // call per device. A missing key reads as 0.
         if (DataFileFor_IAP.FirstTime())
         {
-            SLMC.AddAmountInBalance(StartintAmounts);
+            slotMenuController.AddAmountInBalance(StartintAmounts);
         }
     }
 
@@ -68,7 +68,7 @@ public class Shop_Data_File : MonoBehaviour
 
     public  void IAPBUTTONAMOUNTSUCESS(int addingAmount)
     {
-        SLMC.AddAmountInBalance(addingAmount);
+        slotMenuController.AddAmountInBalance(addingAmount);
     }
 
     public void BackButtonFromShop()
