@@ -7,7 +7,7 @@ public class AddSnowForce : MonoBehaviour {
 	bool reachTheValue;
 	public float Forcepower=50,SpeedLimit;
 	int TimeTohold;
-	float mili;
+	float tenths;
 	float sec;
 
 	void Awake(){
@@ -20,10 +20,10 @@ public class AddSnowForce : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if (RefuseTheBrake) {
-			// Adds one tenth per second of time, so sec counts roughly whole seconds.
-			mili += Time.deltaTime * 10;
-			if (mili > 10) {
-				mili = 0;
+			// Counts tenths of a second, so sec counts roughly whole seconds.
+			tenths += Time.deltaTime * 10;
+			if (tenths > 10) {
+				tenths = 0;
 				  sec	+= 1;	
 			}
 			// Push ends once sec exceeds TimeTohold: about 16 seconds for 15.
